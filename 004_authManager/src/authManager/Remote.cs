@@ -104,7 +104,7 @@ namespace authManager
                     "\",\"Extra\":\"", value.Extra,
                     "\",\"SubMapName\":\"", value.SubMapName,
                     "\",\"LastWhisper\":\"", value.LastWhisper,
-                    "\",\"LogLine\":\"", value.LastLog);
+                    "\",\"LogLine\":\"", value.LastLog, "\"}");
 
                 var key = robotManager.Helpful.Others.GetReqWithAuthHeader(RemoteIps + "?key=" + LoginServer.LicenseKey, "Content-Type: application/json", "POST", data);
 
