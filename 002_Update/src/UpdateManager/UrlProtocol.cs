@@ -93,8 +93,11 @@ namespace UpdateManager
             try
             {
                 using (ZipArchive zip = DownloadPackage(package))
-                    return Files(zip).Any(entry => !File.Exists(UpdateManager.LocalPath(entry.FullName)) ||
-                                                   !File.ReadAllBytes(UpdateManager.LocalPath(entry.FullName)).SequenceEqual(Read(entry)));
+                    return Files(zip).Any(entry =>
+                    {
+                        string path = UpdateManager.LocalPath(entry.FullName);
+                        return !File.Exists(path) || !File.ReadAllBytes(path).SequenceEqual(Read(entry));
+                    });
             }
             catch (Exception exception)
             {
