@@ -36,7 +36,7 @@ namespace authManager
             comboBoxLangue.Items.Add("English");
 
             foreach (string str in Others.GetFilesDirectory(Application.StartupPath + @"\traduction\", "*.lang"))
-                comboBoxLangue.Items.Add(str.Remove(str.Length - 1 - 3));
+                comboBoxLangue.Items.Add(str.Remove(str.Length - 1 - 4));
             // on check le fichier txt pour voir si la traduction est save
             string currentTrad = "";
             if (Others.ExistFile(Application.StartupPath + @"\settings\Language"))
@@ -79,7 +79,7 @@ namespace authManager
 
             //  on vérifie que le fichier trad existe !
             if (currentTrad.Contains(".lang"))
-                comboBoxLangue.SelectedItem = currentTrad.Remove(currentTrad.Length - 1 - 3);
+                comboBoxLangue.SelectedItem = currentTrad.Remove(currentTrad.Length - 1 - 4);
             //  on attribut fonction event
             comboBoxLangue.SelectionChanged += ExecuteSelectChangeTrad;
 
