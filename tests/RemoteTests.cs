@@ -16,7 +16,8 @@ public class RemoteTests
     {
         public int CloseGameCalls;
         public int CloseBotCalls;
-        public string Name() { return "Tester"; }
+        public bool OnBackgroundThread;
+        public string Name() { OnBackgroundThread = Thread.CurrentThread.IsBackground; return "Tester"; }
         public int Level() { return 12; }
         public int HealthPercent() { return 80; }
         public Vector3 Position() { return new Vector3(10, 20, 30, "None"); }
@@ -27,7 +28,7 @@ public class RemoteTests
         public void CloseBot() { CloseBotCalls++; }
         public void CloseGame() { CloseGameCalls++; }
         public string SubMapName() { return "Valley"; }
-        public string LastWhisper() { return "hello"; }
+        public string LastWhisper() { return "say \"hi\" in C:\\bot"; }
         public string ClassPlayer() { return "Warrior"; }
         public string Extra() { return "extra"; }
         public int BagSpace() { return 6; }
@@ -69,7 +70,8 @@ public class RemoteTests
                 Assert.Equal("12", status["Level"]);
                 Assert.Equal("20", status["PosY"]);
                 Assert.Equal("Warrior", status["Class"]);
-                Assert.Equal("hello", status["LastWhisper"]);
+                Assert.Equal("say \"hi\" in C:\\bot", status["LastWhisper"]);
+                Assert.True(provider.OnBackgroundThread);
                 Assert.True(status.ContainsKey("LogLine"));
 
                 Thread.Sleep(1000);

@@ -2,6 +2,7 @@ using robotManager.Helpful;
 using System;
 using System.Diagnostics;
 using System.Threading;
+using System.Web;
 
 namespace authManager
 {
@@ -17,7 +18,7 @@ namespace authManager
                 Provider = iRemote;
                 if (_remote is null)
                 {
-                    var thread = new Thread(ProtectionMonitor) { Name = "Remote Monitor" };
+                    var thread = new Thread(ProtectionMonitor) { Name = "Remote Monitor", IsBackground = true };
                     _remote = thread;
                     _remote.Start();
                 }
@@ -90,25 +91,25 @@ namespace authManager
 
                 var data = string.Concat(
                     "{\"InGame\":\"", value.InGame,
-                    "\",\"Name\":\"", value.Name,
+                    "\",\"Name\":\"", HttpUtility.JavaScriptStringEncode(value.Name),
                     "\",\"Level\":\"", value.Level,
                     "\",\"HealthPercent\":\"", value.HealthPercent,
                     "\",\"PosX\":\"", value.PosX,
                     "\",\"PosY\":\"", value.PosY,
                     "\",\"PosZ\":\"", value.PosZ,
-                    "\",\"Class\":\"", value.ClassName,
+                    "\",\"Class\":\"", HttpUtility.JavaScriptStringEncode(value.ClassName),
                     "\",\"BagSpace\":\"", value.BagSpace,
-                    "\",\"TargetName\":\"", value.TargetName,
+                    "\",\"TargetName\":\"", HttpUtility.JavaScriptStringEncode(value.TargetName),
                     "\",\"TargetLevel\":\"", value.TargetLevel,
                     "\",\"TargetHealthPercent\":\"", value.TargetHealthPercent,
-                    "\",\"Extra\":\"", value.Extra,
-                    "\",\"SubMapName\":\"", value.SubMapName,
-                    "\",\"LastWhisper\":\"", value.LastWhisper,
-                    "\",\"LogLine\":\"", value.LastLog, "\"}");
+                    "\",\"Extra\":\"", HttpUtility.JavaScriptStringEncode(value.Extra),
+                    "\",\"SubMapName\":\"", HttpUtility.JavaScriptStringEncode(value.SubMapName),
+                    "\",\"LastWhisper\":\"", HttpUtility.JavaScriptStringEncode(value.LastWhisper),
+                    "\",\"LogLine\":\"", HttpUtility.JavaScriptStringEncode(value.LastLog), "\"}");
 
                 var key = robotManager.Helpful.Others.GetReqWithAuthHeader(RemoteIps + "?key=" + LoginServer.LicenseKey, "Content-Type: application/json", "POST", data);
 
-                if (key[0] == null)
+                if (key.Count > 0 && key[0] == null)
                 {
                     key[0] = "";
                 }
