@@ -154,7 +154,7 @@ namespace Update
             }
         }
 
-        private void UpdateButtonClick(object sender, RoutedEventArgs e)
+        private async void UpdateButtonClick(object sender, RoutedEventArgs e)
         {
             if (_updated == false)
             {
@@ -164,10 +164,10 @@ namespace Update
                 updateButton.Foreground = Brushes.Orange;
                 updateButton.Content = "Install/Update in progress...";
                 var update = new UpdateManager.UpdateManager(_urlUpdate);
-                UrlProtocol.InstallPackagesRequired();
-                update.Update();
+                updateButton.Click -= UpdateButtonClick; // no click while the update runs off the UI thread
+                await System.Threading.Tasks.Task.Run(() => { UrlProtocol.InstallPackagesRequired(); update.Update(); });
 
-                System.Collections.Generic.List<FileInfo> tt = update.AllServerFiles();
+                System.Collections.Generic.List<FileInfo> tt = await System.Threading.Tasks.Task.Run(() => update.AllServerFiles());
                 if (tt.Count > 0)
                 {
                     if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + tt[0].PathFile))
@@ -181,6 +181,7 @@ namespace Update
                 updateButton.Content = "FINISH - Click to close & launch " + _programName;
                 updateButton.Foreground = Brushes.Green;
                 packagesManagerButton.IsEnabled = true;
+                updateButton.Click += UpdateButtonClick;
             }
             else
             {
