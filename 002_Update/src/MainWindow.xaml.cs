@@ -137,8 +137,8 @@ namespace Update
 
                 UrlProtocol.InstallPackage(urlProtocol, false);
 
-                var windows = new PackageManager();
-                windows.ShowDialog();
+                var window = new PackageManager();
+                window.ShowDialog();
                 Process.GetCurrentProcess().Kill();
             }
         }
@@ -167,12 +167,12 @@ namespace Update
                 updateButton.Click -= UpdateButtonClick; // no click while the update runs off the UI thread
                 await System.Threading.Tasks.Task.Run(() => { UrlProtocol.InstallPackagesRequired(); update.Update(); });
 
-                System.Collections.Generic.List<FileInfo> tt = await System.Threading.Tasks.Task.Run(() => update.AllServerFiles());
-                if (tt.Count > 0)
+                System.Collections.Generic.List<FileInfo> serverFiles = await System.Threading.Tasks.Task.Run(() => update.AllServerFiles());
+                if (serverFiles.Count > 0)
                 {
-                    if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + tt[0].PathFile))
+                    if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + serverFiles[0].PathFile))
                     {
-                        _programName = tt[0].PathFile;
+                        _programName = serverFiles[0].PathFile;
                     }
                 }
 
@@ -210,9 +210,9 @@ namespace Update
                         stringCollection.Add(line);
                 }
 
-                var temp = new string[stringCollection.Count];
-                stringCollection.CopyTo(temp, 0);
-                return temp;
+                var lines = new string[stringCollection.Count];
+                stringCollection.CopyTo(lines, 0);
+                return lines;
             }
             catch (Exception exception)
             {
