@@ -45,9 +45,9 @@ namespace Archaeologist
 
         private void InitializeStrings()
         {
-            LabelX1.Content = robotManager.Translate.Get("LabelSolveAfter");
-            LabelX2.Content = robotManager.Translate.Get("LabelFragments");
-            LabelX3.Content = robotManager.Translate.Get("LabelAttemptsPerPoint");
+            LabelSolveAfter.Content = robotManager.Translate.Get("LabelSolveAfter");
+            LabelFragments.Content = robotManager.Translate.Get("LabelFragments");
+            LabelAttemptsPerPoint.Content = robotManager.Translate.Get("LabelAttemptsPerPoint");
             ButtonAdd.Content = robotManager.Translate.Get("ButtonAdd");
             ButtonLocation.Content = robotManager.Translate.Get("ButtonLocation");
             CheckBoxHarvest.Content = robotManager.Translate.Get("CheckBoxForbidHarvest");
