@@ -36,7 +36,6 @@ namespace Fisherbot
             ProfileLabel.Translate();
             PrecisionModeCheckBox.Translate();
             ProfileCreatorButton.Translate();
-            FishingPoleNameLabel.Translate();
             WeaponNameLabel.Translate();
             FishSchoolCheckBox.Translate();
         }
