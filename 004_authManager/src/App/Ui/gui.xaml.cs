@@ -71,12 +71,12 @@ namespace App.Ui {
 			// если существует
             if (Others.ExistFile(Application.StartupPath + "\\authManager\\date.txt")) {
 				// Массив строк
-                string[] m_datee = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default);
+                string[] m_dates = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default);
                 // The catch covers the index running past the array; any miss falls through and
                 // returns an empty string.
                 try {
-                    if (m_datee.Length >= index) {
-                        return m_datee[index];
+                    if (m_dates.Length >= index) {
+                        return m_dates[index];
                     }
                 } catch {
                 }
@@ -97,18 +97,18 @@ namespace App.Ui {
                     Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", "");
                 }
 				// в список строк получить все строки из Система
-                List<string> m_key = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default).ToList<string>();
+                List<string> m_dates = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default).ToList<string>();
                 try {
-                    if (m_key.Count - 1 < index) {
-                        while (m_key.Count - 1 < index) {
-                            m_key.Add("");
+                    if (m_dates.Count - 1 < index) {
+                        while (m_dates.Count - 1 < index) {
+                            m_dates.Add("");
                         }
                     }
                 } catch {
                 }
                 // Stored as day.month.two-digit-year, for example 05.03.22.
-                m_key[index] = DateTime.Now.ToString("dd.MM.yy");
-                Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", Others.ArrayToTextByLine(m_key.ToArray<string>()));
+                m_dates[index] = DateTime.Now.ToString("dd.MM.yy");
+                Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", Others.ArrayToTextByLine(m_dates.ToArray<string>()));
             } catch {
             }
         }
@@ -127,18 +127,18 @@ namespace App.Ui {
                     Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", "");
                 }
 				// Создать список строк
-                List<string> m_key = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default).ToList<string>();
+                List<string> m_dates = System.IO.File.ReadAllLines(Application.StartupPath + "\\authManager\\date.txt", System.Text.Encoding.Default).ToList<string>();
                 try {
                     // If the file has no line at this index, it is left as it is.
-                    if (m_key.Count - 1 < index) {
+                    if (m_dates.Count - 1 < index) {
                         return;
                     }
                 } catch {
                 }
                 // Removing the line, rather than blanking it, moves later dates up by one so they
                 // stay aligned with the list after the item is removed.
-                m_key.RemoveAt(index);
-                Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", Others.ArrayToTextByLine(m_key.ToArray<string>()));
+                m_dates.RemoveAt(index);
+                Others.WriteFile(Application.StartupPath + "\\authManager\\date.txt", Others.ArrayToTextByLine(m_dates.ToArray<string>()));
             } catch {
             }
         }
@@ -146,8 +146,8 @@ namespace App.Ui {
         private void buttonAddKey_Click(object sender, RoutedEventArgs e) {
             if (!String.IsNullOrWhiteSpace(this.textBoxCurrentKey.Text)) {
                 // An exact-text duplicate is rejected, and nothing is saved.
-                foreach (string partialKey in this.listBoxListKey.Items) {
-                    if (partialKey == this.textBoxCurrentKey.Text) {
+                foreach (string listedKey in this.listBoxListKey.Items) {
+                    if (listedKey == this.textBoxCurrentKey.Text) {
                         return;
                     }
                 }
@@ -161,14 +161,14 @@ namespace App.Ui {
 
         private void buttonDellKey_Click(object sender, RoutedEventArgs e) {
             if (!String.IsNullOrWhiteSpace(this.textBoxCurrentKey.Text)) {
-                foreach (string partialKey in this.listBoxListKey.Items) {
-                    if (partialKey == this.textBoxCurrentKey.Text) {
+                foreach (string listedKey in this.listBoxListKey.Items) {
+                    if (listedKey == this.textBoxCurrentKey.Text) {
                         // The date line is removed before the item, while SelectedIndex still
                         // points at it.
                         this.removeLicenseInfoInFileByIndex(this.listBoxListKey.SelectedIndex);
                         // Returning right after Remove keeps the foreach from going on over the
                         // changed collection.
-                        this.listBoxListKey.Items.Remove(partialKey);
+                        this.listBoxListKey.Items.Remove(listedKey);
                         this.saveKeys();
                         return;
                     }
@@ -192,10 +192,10 @@ namespace App.Ui {
                 // The file is overwritten in list order, which keeps its positions matched with
                 // date.txt.
                 var m_keyFile = new System.IO.StreamWriter(Application.StartupPath + "\\authManager\\key.txt");
-                foreach (string ns in this.listBoxListKey.Items) {
+                foreach (string key in this.listBoxListKey.Items) {
                     // Each key is passed through Others.StringToEncryptString; the loader reverses
                     // this with Others.EncryptStringToString.
-                    m_keyFile.WriteLine(Others.StringToEncryptString(ns));
+                    m_keyFile.WriteLine(Others.StringToEncryptString(key));
                 }
                 m_keyFile.Close();
             } else {
@@ -254,14 +254,12 @@ namespace App.Ui {
 				// получить аргументы командной строки
 				// массив строк
                 string[] args = Environment.GetCommandLineArgs();
-				// информация
-                string info = "";
 				// Dashes are stripped and all arguments are joined together. For example, app.exe
 				// --use_key_from_file becomes app.exeuse_key_from_file, which the substring check
 				// below matches.
-				Func<string, string, string> concatWithoutDashes = delegate(string info1, string s) { return info1 + s.Replace("-", ""); };
-				string m_s = args.Aggregate(info, concatWithoutDashes);
-				if (m_s.Contains("use_key_from_file")) {
+				Func<string, string, string> concatWithoutDashes = delegate(string joined, string s) { return joined + s.Replace("-", ""); };
+				string m_joinedArgs = args.Aggregate("", concatWithoutDashes);
+				if (m_joinedArgs.Contains("use_key_from_file")) {
                     buttonLogin_Click(null, null);
 				}
             }
