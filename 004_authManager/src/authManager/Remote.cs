@@ -16,11 +16,10 @@ namespace authManager
             try
             {
                 Provider = iRemote;
-                if (_remote is null)
+                if (_monitorThread is null)
                 {
-                    var thread = new Thread(ProtectionMonitor) { Name = "Remote Monitor", IsBackground = true };
-                    _remote = thread;
-                    _remote.Start();
+                    _monitorThread = new Thread(ProtectionMonitor) { Name = "Remote Monitor", IsBackground = true };
+                    _monitorThread.Start();
                 }
             }
             catch (Exception ex)
@@ -107,19 +106,19 @@ namespace authManager
                     "\",\"LastWhisper\":\"", HttpUtility.JavaScriptStringEncode(value.LastWhisper),
                     "\",\"LogLine\":\"", HttpUtility.JavaScriptStringEncode(value.LastLog), "\"}");
 
-                var key = robotManager.Helpful.Others.GetReqWithAuthHeader(RemoteIps + "?key=" + LoginServer.LicenseKey, "Content-Type: application/json", "POST", data);
+                var response = robotManager.Helpful.Others.GetReqWithAuthHeader(RemoteIps + "?key=" + LoginServer.LicenseKey, "Content-Type: application/json", "POST", data);
 
-                if (key.Count > 0 && key[0] == null)
+                if (response.Count > 0 && response[0] == null)
                 {
-                    key[0] = "";
+                    response[0] = "";
                 }
 
-                if (key.Count > 0)
+                if (response.Count > 0)
                 {
-                    if (key[0] == "")
-                        key[0] = "0";
+                    if (response[0] == "")
+                        response[0] = "0";
 
-                    switch ((RemoteCommand)Convert.ToInt32(key[0]))
+                    switch ((RemoteCommand)Convert.ToInt32(response[0]))
                     {
                         //Close Bot and Game
                         case RemoteCommand.CloseBotAndGame:
@@ -156,7 +155,7 @@ namespace authManager
         }
 
         internal static IRemote Provider;
-        private readonly Thread _remote;
+        private readonly Thread _monitorThread;
         private bool _isActivateNotifWrited;
 
         private enum RemoteCommand
